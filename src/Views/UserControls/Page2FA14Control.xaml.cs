@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Automation;
+using System.Windows.Controls;
+
+namespace IxtaVia.Views.UserControls
+{
+    /// <summary>
+    /// Interaction logic for Page2FA14Control.xaml
+    /// </summary>
+    public partial class Page2FA14Control : UserControl
+    {
+        public Page2FA14Control()
+        {
+            // Loads the XAML layout. Named elements stay null until this runs.
+            InitializeComponent();
+        }
+    }
+}
