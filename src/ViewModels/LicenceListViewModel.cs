@@ -448,7 +448,7 @@ namespace IxtaVia.ViewModels
                         // No usable default ticket is taken as a missing printer. The message is
                         // shown and the print dialog still opens.
                         var strMessage = string.Format(Resources.Message.IDS_ERROR_NO_PRINTER, oEx.Message);
-                        oDialog.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Error);
+                        oDialog.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Error, MessageBoxResult.OK);
                     }
                 }
 
@@ -554,7 +554,7 @@ namespace IxtaVia.ViewModels
                 try
                 {
                     var strMessage = string.Format(Resources.Message.IDS_ERROR_NO_PRINTER, oEx.Message);
-                    oDialog.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Error);
+                    oDialog.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Error, MessageBoxResult.OK);
                 }
                 catch (Exception)
                 {

@@ -53,6 +53,21 @@ namespace IxtaVia.Models.Licence
         }
 
         /// <summary>
+        /// The slot of each page in m_oPageModel.
+        /// </summary>
+        public enum ePageType
+        {
+            PAGE_1 = 0,
+            PAGE_2 = 1,
+            PAGE_3 = 2,
+            PAGE_4 = 3,
+            PAGE_5 = 4,
+            PAGE_6 = 5,
+            PAGE_7 = 6,
+            PAGE_8 = 7
+        }
+
+        /// <summary>
         /// Builds no page models. The other constructors call Initialize once the type is known.
         /// </summary>
         public LicenceModel(IDatabaseCommand oDatabaseCommand)
