@@ -366,7 +366,7 @@ namespace IxtaVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SQLite Database Files|*.db;*.db3|All files (*.*)|*.*.
+        ///   Looks up a localized string similar to SQL Server Database Files.
         /// </summary>
         public static string IDS_FILE_DATABASE_FILE_TYPE {
             get {
@@ -375,7 +375,7 @@ namespace IxtaVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Export/Import Files|*.xlsx;*.xls|Excel Files|*.xlsx;*.xls|All files (*.*)|*.*.
+        ///   Looks up a localized string similar to Export/Import Text Files.
         /// </summary>
         public static string IDS_FILE_EXPORT_IMPORT_FILE_TYPE {
             get {
