@@ -12,6 +12,7 @@ namespace IxtaVia
         {
             // Loads the XAML layout. Named elements stay null until this runs.
             InitializeComponent();
+            DataContext = new ViewModels.CMainWindowViewModel();
         }
     } //public partial class MainWindow : Window
 }

@@ -109,7 +109,7 @@ namespace IxtaVia.ViewModels
                 // types.
                 try
                 {
-                    var nLicenceType = m_oRegistryHelper.RegistryValueGet<int>("LicenceType");
+                    var nLicenceType = m_oRegistryHelper.RegistryValueGet<int>("LicenceType", -1);
                     if (nLicenceType >= 0)
                         m_oLicenceListModel.m_oLicenceType = (Models.Licence.LicenceModel.eLicenceType)nLicenceType;
                     else
