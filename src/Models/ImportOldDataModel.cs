@@ -423,7 +423,7 @@ namespace IxtaVia.Models
                 nIndex++;
                 ((Page5FA20Model)oLicenceModel.m_oPageModel[nIndex]).m_strField1 = strLineElements[I_COLUMN_VENUE_3];
                 ((Page5FA20Model)oLicenceModel.m_oPageModel[nIndex]).m_strField2 = strLineElements[I_COLUMN_TYPE_1_3];
-                ((Page5FA20Model)oLicenceModel.m_oPageModel[nIndex]).m_strField2 = strLineElements[I_COLUMN_TYPE_2_3];
+                ((Page5FA20Model)oLicenceModel.m_oPageModel[nIndex]).m_strField3 = strLineElements[I_COLUMN_TYPE_2_3];
                 ((Page5FA20Model)oLicenceModel.m_oPageModel[nIndex]).m_strInstructor1 = strLineElements[I_COLUMN_INSTRUCTOR_1_3];
                 ((Page5FA20Model)oLicenceModel.m_oPageModel[nIndex]).m_oDate1 = DateTimeConvert(strLineElements[I_COLUMN_DATE_EXERCISE_3]);
                 nIndex++;

@@ -66,7 +66,7 @@ namespace IxtaVia.ViewModels.Dialogs
             {
                 RegistryHelper oRegistryHelper;
 
-                oRegistryHelper = new RegistryHelper(@"\Nortetor-Verlag\RV-Print\1.0");
+                oRegistryHelper = new RegistryHelper(@"\Nortetor-Verlag\PRILALIN-Print\1.0");
                 int nHardwareAccelerationDisable = oRegistryHelper.RegistryValueIntGet("HardwareAccelerationDisable", 0, RegistryHelper.SearchMode.UserFirst, @"\Settings");
                 // Assigned to the field rather than the property, so loading the setting does not
                 // change the render mode. Any non-zero value counts as disabled. Reading prefers
@@ -90,7 +90,7 @@ namespace IxtaVia.ViewModels.Dialogs
             {
                 RegistryHelper oRegistryHelper;
 
-                oRegistryHelper = new RegistryHelper(@"\Nortetor-Verlag\RV-Print\1.0");
+                oRegistryHelper = new RegistryHelper(@"\Nortetor-Verlag\PRILALIN-Print\1.0");
                 int nHardwareAccelerationDisable = m_bHardwareAccelerationDisableStore?1:0;
                 oRegistryHelper.RegistryValueSet("HardwareAccelerationDisable", nHardwareAccelerationDisable, RegistryHelper.SearchMode.UserOnly, @"\Settings");
             }
