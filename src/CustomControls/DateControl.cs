@@ -167,7 +167,7 @@ namespace IxtaVia.CustomControls
                     DateControl    oDateControl = (DateControl)oOwner;
 
                     // Before the template is applied, m_oTextBox is null. The selection just set
-                    // is then cleared again, leaving m_oDate set but SelectedDate null.
+                    // is then cleared again, and OnApplyTemplate shows the date later.
                     try
                     {
                         oDateControl.SelectedDate = (DateTime)oEventArgs.NewValue;
@@ -209,6 +209,12 @@ namespace IxtaVia.CustomControls
                 SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(SelectedDateChangedHandler);
                 m_oTextBox = (MultilineEdit)Template.FindName("PART_TextBox", this);
                 m_oTextBox.TextChangedCustom += new RoutedEventHandler(TextChangedCustomHandler);
+                // A date bound before the template existed is shown now.
+                if (m_oDate.HasValue && m_oDate != CConstantHelper.c_oDateInvalid)
+                {
+                    SelectedDate = m_oDate;
+                    m_oTextBox.m_strText = Text;
+                }
             }
             catch (Exception)
             {
