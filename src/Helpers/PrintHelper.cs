@@ -98,40 +98,9 @@ namespace IxtaVia.Helpers
         {
             try
             {
-                FixedDocumentSequence oFixedDocumentSequence = new FixedDocumentSequence();
-                FixedDocument oFixedDocument = new FixedDocument();
-
-                DocumentReference oDocumentReference = new DocumentReference();
-                oDocumentReference.BeginInit();
-                // FixedDocument into DocumentReference
-                oDocumentReference.SetDocument(oFixedDocument);
-                oDocumentReference.EndInit();
-                // DocumentReference into Fixeddocumentsequence
-                oFixedDocumentSequence.References.Add(oDocumentReference);
+                FixedDocumentSequence oFixedDocumentSequence = DocumentCreate(oPrintTicket, oPageContentControlList);
 
                 XpsDocumentWriter oXpsDocumentWriter = PrintQueue.CreateXpsDocumentWriter(oPrinter);
-
-                foreach (UIElement oPageContentControl in oPageContentControlList)
-                {
-                    FixedPage oFixedPage = new FixedPage();
-                    PageContent oPageContent = new PageContent();
-
-                    try
-                    {
-                        oFixedPage.Height = (double)oPrintTicket.PageMediaSize.Width;
-                        oFixedPage.Width = (double)oPrintTicket.PageMediaSize.Height;
-                    }
-                    catch (Exception)
-                    {
-                        // exception ignored
-                    }
-
-                    oFixedPage.Children.Add(oPageContentControl); // data
-                    oPageContent.Child = oFixedPage;
-                    oFixedDocument.Pages.Add(oPageContent);
-                }
-
-                oFixedDocumentSequence.PrintTicket = oPrintTicket;
 
                 // save pages from documentfixedsequence to printer queue
                 oXpsDocumentWriter.Write(oFixedDocumentSequence, oPrintTicket);
@@ -140,6 +109,47 @@ namespace IxtaVia.Helpers
             {
                 throw ex;
             }
+        }
+
+        /// <summary>
+        /// The document that Print sends: one landscape page of the ticket's media size for each
+        /// element, in list order. The print preview shows it as it is.
+        /// </summary>
+        public static FixedDocumentSequence DocumentCreate(PrintTicket oPrintTicket, IEnumerable<UIElement> oPageContentControlList)
+        {
+            FixedDocumentSequence oFixedDocumentSequence = new FixedDocumentSequence();
+            FixedDocument oFixedDocument = new FixedDocument();
+
+            DocumentReference oDocumentReference = new DocumentReference();
+            oDocumentReference.BeginInit();
+            // FixedDocument into DocumentReference
+            oDocumentReference.SetDocument(oFixedDocument);
+            oDocumentReference.EndInit();
+            // DocumentReference into Fixeddocumentsequence
+            oFixedDocumentSequence.References.Add(oDocumentReference);
+
+            foreach (UIElement oPageContentControl in oPageContentControlList)
+            {
+                FixedPage oFixedPage = new FixedPage();
+                PageContent oPageContent = new PageContent();
+
+                try
+                {
+                    oFixedPage.Height = (double)oPrintTicket.PageMediaSize.Width;
+                    oFixedPage.Width = (double)oPrintTicket.PageMediaSize.Height;
+                }
+                catch (Exception)
+                {
+                    // exception ignored
+                }
+
+                oFixedPage.Children.Add(oPageContentControl); // data
+                oPageContent.Child = oFixedPage;
+                oFixedDocument.Pages.Add(oPageContent);
+            }
+
+            oFixedDocumentSequence.PrintTicket = oPrintTicket;
+            return oFixedDocumentSequence;
         }
     }
 }

@@ -695,32 +695,71 @@ namespace IxtaVia.ViewModels
         {
             try
             {
-                List<UserControl> oControlList = new List<UserControl>();
-                // Front and back of each item are added as neighbouring pages, so the printer's
-                // duplexing puts them on the two sides of one sheet.
-                foreach (var oItem in oLicencePrintList)
-                {
-                    var oPrintControl = new PrintFrontControl();
-                    oPrintControl.DataContext = oItem;
-                    oControlList.Add(oPrintControl);
-
-                    var oPrintControl2 = new PrintBackControl();
-                    oPrintControl2.DataContext = oItem;
-                    oControlList.Add(oPrintControl2);
-                }
-
-                Helpers.PrintHelper.Print(oPrintQueue, oPrintTicket, oControlList, true);
+                Helpers.PrintHelper.Print(oPrintQueue, oPrintTicket, PrintDuplexControlListGet(oLicencePrintList), true);
             }
             catch (Exception)
             {
             }
         }
+        private List<UserControl> PrintDuplexControlListGet(List<LicencePrintViewModel> oLicencePrintList)
+        {
+            List<UserControl> oControlList = new List<UserControl>();
+            // Front and back of each item are added as neighbouring pages, so the printer's
+            // duplexing puts them on the two sides of one sheet.
+            foreach (var oItem in oLicencePrintList)
+            {
+                var oPrintControl = new PrintFrontControl();
+                oPrintControl.DataContext = oItem;
+                oControlList.Add(oPrintControl);
+
+                var oPrintControl2 = new PrintBackControl();
+                oPrintControl2.DataContext = oItem;
+                oControlList.Add(oPrintControl2);
+            }
+            return oControlList;
+        }
         #endregion
 
         #region PrintPreviewCommand
         public IDelegateCommand PrintPreviewCommand { get; protected set; }
+        /// <summary>
+        /// Shows the pages that a duplex print of the checked licences would give, on the default
+        /// printer's page size and with its stored calibration; nothing is printed.
+        /// </summary>
         private void PrintPreviewCommandExecute(object oParam)
         {
+            var oDialog = new DialogHelper();
+            try
+            {
+                var oPrintModel = new CPrintModel();
+                oPrintModel.PrinterAdjustmentLoad();
+                var oPrintTicket = oPrintModel.m_oPrintQueueSelected.DefaultPrintTicket;
+                oPrintTicket.PageOrientation = PageOrientation.Landscape;
+                var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
+                var oLicencePrintList = PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
+
+                var oDocumentViewer = new DocumentViewer();
+                oDocumentViewer.Document = Helpers.PrintHelper.DocumentCreate(oPrintTicket, PrintDuplexControlListGet(oLicencePrintList));
+                var oWindow = new Window();
+                oWindow.Title = Resources.ControlText.IDS_BUTTON_PRINT_PREVIEW;
+                oWindow.Owner = Application.Current.MainWindow;
+                oWindow.ShowInTaskbar = false;
+                oWindow.Width = 1024;
+                oWindow.Height = 768;
+                oWindow.Content = oDocumentViewer;
+                oWindow.ShowDialog();
+            }
+            catch (Exception oEx)
+            {
+                try
+                {
+                    var strMessage = string.Format(Resources.Message.IDS_ERROR_NO_PRINTER, oEx.Message);
+                    oDialog.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Error, MessageBoxResult.OK);
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
         #endregion
 
