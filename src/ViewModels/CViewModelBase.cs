@@ -62,8 +62,13 @@ namespace IxtaVia.ViewModels
             catch (Exception) { }
         }
 
+        /// <summary>
+        /// Runs when the view becomes the active one, at start and again when a view above it
+        /// closes, so its data is read anew.
+        /// </summary>
         public virtual void Load()
         {
+            Refresh();
         }
 
         public virtual void Unload()
