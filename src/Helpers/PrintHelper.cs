@@ -41,53 +41,8 @@ namespace IxtaVia.Helpers
 
         public static void Print(PrintQueue oPrinter, PrintTicket oPrintTicket, UIElement oPageContentControl)
         {
-            try
-            {
-                FixedDocumentSequence oFixedDocumentSequence = new FixedDocumentSequence();
-                FixedDocument oFixedDocument = new FixedDocument();
-                // One element becomes one fixed page in a single-document sequence.
-                XpsDocumentWriter oXpsDocumentWriter = PrintQueue.CreateXpsDocumentWriter(oPrinter);
-
-                DocumentReference oDocumentReference = new DocumentReference();
-                oDocumentReference.BeginInit();
-                // FixedDocument into DocumentReference
-                oDocumentReference.SetDocument(oFixedDocument);
-                oDocumentReference.EndInit();
-                // DocumentReference into Fixeddocumentsequence
-                oFixedDocumentSequence.References.Add(oDocumentReference);
-
-
-                FixedPage oFixedPage = new FixedPage();
-                PageContent oPageContent = new PageContent();
-
-                try
-                {
-                    // Swapped as in PrintSizeGet; if the ticket has no media size, the page keeps
-                    // its default size.
-                    oFixedPage.Height = (double)oPrintTicket.PageMediaSize.Width;
-                    oFixedPage.Width = (double)oPrintTicket.PageMediaSize.Height;
-                }
-                catch (Exception)
-                {
-                    // exception ignored
-                }
-
-                // A WPF element can have only one visual parent, so an element already in a tree
-                // throws here.
-                oFixedPage.Children.Add(oPageContentControl); // data
-                oPageContent.Child = oFixedPage;
-                oFixedDocument.Pages.Add(oPageContent);
-
-                // print ticket for printing
-                oFixedDocumentSequence.PrintTicket = oPrintTicket;
-
-                // save pages from documentfixedsequence to printer queue
-                oXpsDocumentWriter.Write(oFixedDocumentSequence, oPrintTicket);
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
+            // One element becomes one fixed page in a single-document sequence.
+            Print(oPrinter, oPrintTicket, new UIElement[] { oPageContentControl });
         }
 
         /// <summary>
@@ -143,6 +98,8 @@ namespace IxtaVia.Helpers
                     // exception ignored
                 }
 
+                // A WPF element can have only one visual parent, so an element already in a tree
+                // throws here.
                 oFixedPage.Children.Add(oPageContentControl); // data
                 oPageContent.Child = oFixedPage;
                 oFixedDocument.Pages.Add(oPageContent);
