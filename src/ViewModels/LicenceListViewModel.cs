@@ -501,8 +501,9 @@ namespace IxtaVia.ViewModels
                             oPrintSettings.m_oPrintTicket = oPrintTicket;
                             oPrintSettings.m_strPrinterName = oPrintModel.m_oPrintQueueSelected.FullName;
                             ((App)Application.Current).m_oPrintSettings = oPrintSettings;
-                            // The printable size comes from the queue finally chosen and is passed
-                            // with the model's offsets to every print item.
+                            // The printable size and the offsets stored for it come from the queue
+                            // finally chosen and are passed to every print item.
+                            oPrintModel.PrinterAdjustmentLoad();
                             var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
                             var oLicencePrintList = PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
                             PrintSimplex(oPrintModel.m_oPrintQueueSelected, oPrintTicket, oLicencePrintList, oPrintDialogViewModel.m_oPageSidesSelected, oPrintDialogViewModel.m_bBacksideReverse);
@@ -542,6 +543,7 @@ namespace IxtaVia.ViewModels
                             oPrintSettings.m_oPrintTicket = oPrintTicket;
                             oPrintSettings.m_strPrinterName = oPrintModel.m_oPrintQueueSelected.FullName;
                             ((App)Application.Current).m_oPrintSettings = oPrintSettings;
+                            oPrintModel.PrinterAdjustmentLoad();
                             var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
                             var oLicencePrintList = PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
                             PrintDuplex(oPrintModel.m_oPrintQueueSelected, oPrintTicket, oLicencePrintList);
