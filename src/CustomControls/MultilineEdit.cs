@@ -592,11 +592,18 @@ namespace IxtaVia.CustomControls
                     oParagraph.Margin = new Thickness(0.0);
                     oParagraph.Padding = new Thickness(0.0);
                     oParagraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                    oParagraph.TextAlignment = (TextAlignment)m_nTextAlignment;
 
                     // First paragraph is also adjusted accordingly.
                     if (nLine == 0)
                     {
                         oParagraph.TextIndent = FirstLineIndentPX;
+                    }
+
+                    // Underline style is inherited.
+                    if (m_bStateUnderline)
+                    {
+                        oParagraph.TextDecorations = TextDecorations.Underline;
                     }
 
                     Document.Blocks.Add(oParagraph);

@@ -123,11 +123,6 @@ IF COL_LENGTH(N'dbo.Licence', N'Page3Crossout4') IS NULL ALTER TABLE dbo.Licence
 IF COL_LENGTH(N'dbo.Licence', N'Page5Field3') IS NULL ALTER TABLE dbo.Licence ADD Page5Field3 nvarchar(max);
 IF COL_LENGTH(N'dbo.Licence', N'Page5Field3Formatting') IS NULL ALTER TABLE dbo.Licence ADD Page5Field3Formatting nvarchar(max);
 GO
-IF EXISTS (SELECT * FROM dbo.DatabaseVersion)
-    UPDATE dbo.DatabaseVersion SET Version = 200;
-ELSE
-    INSERT INTO dbo.DatabaseVersion (Version) VALUES (200);
-GO
 CREATE OR ALTER PROCEDURE dbo.sp_VersionSelect
 AS
 BEGIN
@@ -806,4 +801,9 @@ BEGIN
     WHERE licence_id = @nLicence_id;
     RETURN 0;
 END
+GO
+IF EXISTS (SELECT * FROM dbo.DatabaseVersion)
+    UPDATE dbo.DatabaseVersion SET Version = 200;
+ELSE
+    INSERT INTO dbo.DatabaseVersion (Version) VALUES (200);
 GO

@@ -20,8 +20,8 @@ namespace IxtaVia.Models
         /// <summary>
         /// Both counters are reset here and only cover lines from nStartImportLine on.
         /// nLinesTotalCount counts non-blank lines. nLinesImportedCount counts lines that parsed
-        /// and whose InsertUpdate returned 0. Any exception ends the import silently, and the
-        /// counters keep the values reached so far.
+        /// and whose InsertUpdate returned 0. Any exception ends the import silently and rolls it
+        /// back, so no line counts as imported.
         /// </summary>
         public bool Import(string strFileName, LicenceModel.eLicenceType oLicenceType, ref int nLinesTotalCount, ref int nLinesImportedCount)
         {
@@ -93,11 +93,14 @@ namespace IxtaVia.Models
                         }
                     }
                 }
-                // This is reached only when no exception was thrown while reading. An exception
-                // skips it.
                 cmd.TransactionEnd(true);
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                // The shared connection must leave the transaction, or every later command fails.
+                cmd?.TransactionEnd(false);
+                nLinesImportedCount = 0;
+            }
             return bResult;
         }
 
