@@ -90,6 +90,8 @@ namespace IxtaVia.Helpers
 
                 try
                 {
+                    // Swapped as in PrintSizeGet; if the ticket has no media size, the page keeps
+                    // its default size.
                     oFixedPage.Height = (double)oPrintTicket.PageMediaSize.Width;
                     oFixedPage.Width = (double)oPrintTicket.PageMediaSize.Height;
                 }

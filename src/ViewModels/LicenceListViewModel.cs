@@ -501,11 +501,7 @@ namespace IxtaVia.ViewModels
                             oPrintSettings.m_oPrintTicket = oPrintTicket;
                             oPrintSettings.m_strPrinterName = oPrintModel.m_oPrintQueueSelected.FullName;
                             ((App)Application.Current).m_oPrintSettings = oPrintSettings;
-                            // The printable size and the offsets stored for it come from the queue
-                            // finally chosen and are passed to every print item.
-                            oPrintModel.PrinterAdjustmentLoad();
-                            var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
-                            var oLicencePrintList = PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
+                            var oLicencePrintList = PrintLicencesLoad(oPrintModel);
                             PrintSimplex(oPrintModel.m_oPrintQueueSelected, oPrintTicket, oLicencePrintList, oPrintDialogViewModel.m_oPageSidesSelected, oPrintDialogViewModel.m_bBacksideReverse);
                         }
                     }
@@ -543,9 +539,7 @@ namespace IxtaVia.ViewModels
                             oPrintSettings.m_oPrintTicket = oPrintTicket;
                             oPrintSettings.m_strPrinterName = oPrintModel.m_oPrintQueueSelected.FullName;
                             ((App)Application.Current).m_oPrintSettings = oPrintSettings;
-                            oPrintModel.PrinterAdjustmentLoad();
-                            var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
-                            var oLicencePrintList = PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
+                            var oLicencePrintList = PrintLicencesLoad(oPrintModel);
                             PrintDuplex(oPrintModel.m_oPrintQueueSelected, oPrintTicket, oLicencePrintList);
                         }
                     }
@@ -580,6 +574,16 @@ namespace IxtaVia.ViewModels
             return null;
         }
 
+        /// <summary>
+        /// The printable size and the offsets stored for it come from the model's queue, the one
+        /// finally chosen, and are passed to every print item.
+        /// </summary>
+        private List<LicencePrintViewModel> PrintLicencesLoad(CPrintModel oPrintModel)
+        {
+            oPrintModel.PrinterAdjustmentLoad();
+            var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
+            return PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
+        }
         public List<LicencePrintViewModel> PrintLicencesLoad(Size oPageSize, double dOffsetXmm, double dOffsetYmm)
         {
             List<LicencePrintViewModel> oLicencePrintModelList = new List<LicencePrintViewModel>();
@@ -734,11 +738,9 @@ namespace IxtaVia.ViewModels
             try
             {
                 var oPrintModel = new CPrintModel();
-                oPrintModel.PrinterAdjustmentLoad();
                 var oPrintTicket = oPrintModel.m_oPrintQueueSelected.DefaultPrintTicket;
                 oPrintTicket.PageOrientation = PageOrientation.Landscape;
-                var oPageSize = Helpers.PrintHelper.PrintSizeGet(oPrintModel.m_oPrintQueueSelected);
-                var oLicencePrintList = PrintLicencesLoad(oPageSize, oPrintModel.m_dOffsetXmm, oPrintModel.m_dOffsetYmm);
+                var oLicencePrintList = PrintLicencesLoad(oPrintModel);
 
                 var oDocumentViewer = new DocumentViewer();
                 oDocumentViewer.Document = Helpers.PrintHelper.DocumentCreate(oPrintTicket, PrintDuplexControlListGet(oLicencePrintList));
