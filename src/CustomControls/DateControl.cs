@@ -166,14 +166,15 @@ namespace IxtaVia.CustomControls
                 {
                     DateControl    oDateControl = (DateControl)oOwner;
 
-                    // Before the template is applied, m_oTextBox is null. The selection just set
-                    // is then cleared again, and OnApplyTemplate shows the date later.
+                    // Before the template is applied, m_oTextBox is null. The selection is then
+                    // kept, and OnApplyTemplate shows the date later.
                     try
                     {
                         oDateControl.SelectedDate = (DateTime)oEventArgs.NewValue;
                         // Copies the picker's formatted text into the custom text box so that it
                         // shows the new date.
-                        oDateControl.m_oTextBox.m_strText = oDateControl.Text;
+                        if (oDateControl.m_oTextBox != null)
+                            oDateControl.m_oTextBox.m_strText = oDateControl.Text;
                     }
                     catch (NullReferenceException)
                     {
@@ -228,7 +229,8 @@ namespace IxtaVia.CustomControls
                 MultilineEdit  oSenderTextBox = (MultilineEdit)oSender;
 
                 // Setting Text makes the picker parse the typed text. Writing Text back then
-                // replaces what was typed with the picker's own formatting. Blank text sets
+                // replaces what was typed with the picker's own formatting. Blank text clears
+                // the selection, so that typing the same date again is passed on, and sets
                 // m_oDate to null, which DateChangedHandler ignores.
                 if (!string.IsNullOrWhiteSpace(oSenderTextBox.m_strText))
                 {
@@ -236,7 +238,10 @@ namespace IxtaVia.CustomControls
                     oSenderTextBox.m_strText = Text;
                 }
                 else
+                {
+                    SelectedDate = null;
                     m_oDate = null;
+                }
             }
             catch (Exception)
             {

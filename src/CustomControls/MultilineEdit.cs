@@ -507,7 +507,7 @@ namespace IxtaVia.CustomControls
                 {
                     if ((bool)oEventArgs.NewValue)
                     {
-                        oMultilineEdit.Background = Brushes.Transparent;
+                        oMultilineEdit.Background = new SolidColorBrush(Color.FromArgb(100, 255, 0, 0));
                     }
                     else
                     {
@@ -722,8 +722,9 @@ namespace IxtaVia.CustomControls
                                     try { oCaretRun = (Run)CaretPosition.Parent; }
                                     catch { }
 
-                                    // Previous line is placed by caret.
-                                    if (oCaretRun.PreviousInline == null)
+                                    // Previous line is placed by caret. A caret outside a
+                                    // run, as in an empty line, stands at the line's start.
+                                    if (oCaretRun == null || oCaretRun.PreviousInline == null)
                                     {
                                         // The caret's paragraph is appended to the previous one
                                         // and the caret is placed at the join, undoing the line
@@ -755,7 +756,7 @@ namespace IxtaVia.CustomControls
                                         int nLenghtOriginal = oCaretRun.Text.Length;
                                         oCaretRun.Text = ((Run)oCaretRun.PreviousInline).Text + oCaretRun.Text;
                                         CaretPosition.Paragraph.Inlines.Remove(oCaretRun.PreviousInline);
-                                        CaretPosition = oCaretRun.ContentEnd.GetPositionAtOffset(-(nLenghtOriginal + 1));
+                                        CaretPosition = oCaretRun.ContentEnd.GetPositionAtOffset(-nLenghtOriginal);
                                         return;
                                     }
                                 }

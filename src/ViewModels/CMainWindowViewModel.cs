@@ -130,17 +130,13 @@ namespace IxtaVia.ViewModels
                 bool bDatabaseReady = false;
                 DialogHelper oDialogHelper = new DialogHelper();
                 // A stored path whose file exists can connect, and a stored path whose file is
-                // gone opens options. With no stored path, a database is copied and its path
-                // saved.
+                // gone opens options once, below. With no stored path, a database is copied and
+                // its path saved.
                 if (oDatabaseConnection.DatabasePathLoad())
                 {
                     if (oDatabaseConnection.DatabaseFileExistsCheck())
                     {
                         bDatabaseReady = true;
-                    }
-                    else
-                    {
-                        OptionsCommand.Execute(null);
                     }
                 }
                 else

@@ -97,8 +97,12 @@ namespace IxtaVia.ViewModels
                 {
                     m_oErrors.Add(strPropertyName, new List<string>());
                 }
-                m_oErrors[strPropertyName].Add(strError);
-                ErrorsChangedRaise(strPropertyName);
+                // A message already listed for the field is not listed again.
+                if (!m_oErrors[strPropertyName].Contains(strError))
+                {
+                    m_oErrors[strPropertyName].Add(strError);
+                    ErrorsChangedRaise(strPropertyName);
+                }
             }
             catch (Exception) { }
         }

@@ -654,6 +654,8 @@ namespace IxtaVia.ViewModels
             }
             catch (Exception)
             {
+                // A failed print is reported by the print command.
+                throw;
             }
         }
         private void PrintSimplexFront(PrintQueue oPrintQueue, PrintTicket oPrintTicket, List<LicencePrintViewModel> oLicencePrintList)
@@ -672,6 +674,8 @@ namespace IxtaVia.ViewModels
             }
             catch (Exception)
             {
+                // A failed print is reported by the print command.
+                throw;
             }
         }
         private void PrintSimplexBack(PrintQueue oPrintQueue, PrintTicket oPrintTicket, List<LicencePrintViewModel> oLicencePrintList, bool bReverse)
@@ -695,6 +699,8 @@ namespace IxtaVia.ViewModels
             }
             catch (Exception)
             {
+                // A failed print is reported by the print command.
+                throw;
             }
         }
         private void PrintDuplex(PrintQueue oPrintQueue, PrintTicket oPrintTicket, List<LicencePrintViewModel> oLicencePrintList)
@@ -705,6 +711,8 @@ namespace IxtaVia.ViewModels
             }
             catch (Exception)
             {
+                // A failed print is reported by the print command.
+                throw;
             }
         }
         private List<UserControl> PrintDuplexControlListGet(List<LicencePrintViewModel> oLicencePrintList)

@@ -60,8 +60,7 @@ namespace IxtaVia.ViewModels.Licence
         {
             m_oLicenceType = oLicenceType;
             m_oOverflowList = new List<string>();
-            // Stored negated: passing true for bPrint gives false here.
-            m_bPrint = !bPrint;
+            m_bPrint = bPrint;
         }
 
         public bool RequiredErrorsCheck()

@@ -234,10 +234,10 @@ namespace IxtaVia.ViewModels.Licence
                 if (strPath != null)
                 {
                     // Select the image file  
-                    m_oPicture = ImageHelper.ImagePathLoad(strPath);
+                    byte[] oPicture = ImageHelper.ImagePathLoad(strPath);
                     // Null from ImagePathLoad means the file could not be loaded. An error is
-                    // shown, and the new path is not recorded.
-                    if (m_oPicture == null)
+                    // shown, and the current picture and path are kept.
+                    if (oPicture == null)
                     {
                         // Show no image found 
                         DialogHelper oDialogHelper2 = new DialogHelper();
@@ -245,7 +245,8 @@ namespace IxtaVia.ViewModels.Licence
                     }
                     else
                     {
-                        // Save picture path
+                        // Save picture and its path
+                        m_oPicture = oPicture;
                         m_oPersonnelModel.m_strPicturePath = strPath;
                     }
                 }
