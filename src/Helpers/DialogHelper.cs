@@ -119,6 +119,9 @@ namespace IxtaVia.Helpers
             catch (Exception ex)
             {
                 Debug.WriteLine("DialogHelper - void DialogShow(CViewModelDialogBase oViewModel) - Exception => {0}", ex.Message);
+                // A dialog that failed to show leaves the stack, so it owns no later dialog.
+                if (m_oWindowStack.TryPeek(out Window oTop) && oTop.DataContext == oViewModel)
+                    m_oWindowStack.TryPop(out oTop);
                 // Cursor = default
                 CursorRevert();
             }
@@ -170,8 +173,8 @@ namespace IxtaVia.Helpers
                     {
                         // This eventhandler handles closing also when application is closed, reset attached property for closing dialog when main window X-button is clicked
                         oEventArgs.Cancel = true;
-                        // Dependency object with reflection
-                        typeof(ViewModels.CViewModelDialogBase).GetProperty("m_bDialogClose", typeof(bool)).SetValue(oWindow, false);
+                        // The flag lives on the window's view model
+                        typeof(ViewModels.CViewModelDialogBase).GetProperty("m_bDialogClose", typeof(bool)).SetValue(oWindow.DataContext, false);
                     }
                     catch (Exception)
                     {

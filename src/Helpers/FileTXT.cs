@@ -34,7 +34,7 @@ namespace IxtaVia.Helpers
                         // UTF32 - UCS-4 Big endian
                         if (bBom[0] == 0x00 && bBom[1] == 0x00 && bBom[2] == 0xfe && bBom[3] == 0xff)
                         {
-                            oFileEncoding = Encoding.UTF32;
+                            oFileEncoding = new UTF32Encoding(true, true);
                         }
                         // UTF32 - UCS-4 Little endian
                         else if (bBom[0] == 0xff && bBom[1] == 0xfe && bBom[2] == 0x00 && bBom[3] == 0x00)

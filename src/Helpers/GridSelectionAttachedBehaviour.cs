@@ -111,8 +111,9 @@ namespace IxtaVia.Helpers
 
                                 DataGrid oDataGrid = oParent as DataGrid;
                                 // Items[0] checks the item type. Items follows the grid's current
-                                // sort and filter, so the range is the displayed one.
-                                if (oDataGrid != null && oDataGrid.Items[0] is LicenceListItemViewModel)
+                                // sort and filter, so the range is the displayed one. An anchor
+                                // no longer shown, as after a reload, opens no range.
+                                if (oDataGrid != null && oDataGrid.Items[0] is LicenceListItemViewModel && oDataGrid.Items.Contains(m_oModelLast))
                                 {
                                     // Whichever endpoint is met first opens the range and the
                                     // second closes it, so either click order works. Example:

@@ -43,9 +43,12 @@ namespace IxtaVia.Helpers
             {
                 string strApplicationName = Assembly.GetExecutingAssembly().GetName().Name;
                 StreamResourceInfo oStreamResourceInfo = Application.GetResourceStream(new Uri(string.Format("pack://application:,,,/{0};component/{1}", strApplicationName, strImagePath), System.UriKind.Absolute));
-                MemoryStream oMemoryStream = new MemoryStream();
-                oStreamResourceInfo.Stream.CopyTo(oMemoryStream);
-                return (oMemoryStream.ToArray());
+                using (Stream oStream = oStreamResourceInfo.Stream)
+                using (MemoryStream oMemoryStream = new MemoryStream())
+                {
+                    oStream.CopyTo(oMemoryStream);
+                    return (oMemoryStream.ToArray());
+                }
             }
             catch (Exception)
             {

@@ -151,6 +151,8 @@ namespace IxtaVia.Helpers
                     }
                 }
 
+                // A missing key path reads as null.
+                if (oValue == null) oValue = oDefault;
                 return oValue;
             }
             catch (Exception)

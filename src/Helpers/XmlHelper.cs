@@ -27,7 +27,11 @@ namespace IxtaVia.Helpers
                 Uri oStreamResourceInfoPath = new Uri($@"pack://application:,,,/{strAssemblyName};component/{strResourcePath}", UriKind.Absolute);
                 var oStreamResourceInfo = Application.GetResourceStream(oStreamResourceInfoPath);
 
-                m_oXmlDoc.Load(XmlReader.Create(oStreamResourceInfo.Stream));
+                using (Stream oStream = oStreamResourceInfo.Stream)
+                using (XmlReader oXmlReader = XmlReader.Create(oStream))
+                {
+                    m_oXmlDoc.Load(oXmlReader);
+                }
 
                 m_strPathToNode = strPathToNode;
                 m_strPathLanguageToItem = strPathLanguageToItem;

@@ -34,12 +34,12 @@ namespace IxtaVia.Models
             // every line.
             DatabaseTransaction cmd = ((App)System.Windows.Application.Current).m_oDatabaseConnection.CommandCreate();
             LicenceModel oLicenceModel = new LicenceModel(cmd, oLicenceType);
+            StreamReader oStreamReaderFile = null;
             try
             {
                 // The true flag lets a byte order mark in the file override the encoding returned
                 // here.
                 System.Text.Encoding oEncoding = FileTXT.EncodingGet(strFileName);
-                StreamReader oStreamReaderFile = null;
                 oStreamReaderFile = new StreamReader(strFileName, oEncoding, true);
                 string strLine = "";
                 string[] strLineElements;
@@ -61,26 +61,35 @@ namespace IxtaVia.Models
                             // Split keeps empty fields, so "a\t\tb" gives three elements and
                             // column indexes stay fixed even when cells are blank.
                             strLineElements = strLine.Split(oSpliter);
-                            // This rejoins a quoted cell that contained a tab. A leading quote is
-                            // dropped. A later element ending in a quote loses it and is appended,
-                            // with a tab, to the element before it. That element is then removed,
-                            // and i steps back so the shifted next element is still checked.
-                            // Example: ["x", "\"a", "b\"", "y"] becomes ["x", "a\tb", "y"].
+                            // This rejoins a quoted cell that contained tabs. Its opening and
+                            // closing quotes are dropped. Each later element up to the one that
+                            // ends in a quote, empty ones included, is appended with a tab to the
+                            // element before it. That element is then removed, and i steps back so
+                            // the shifted next element is still checked.
+                            // Example: ["x", "\"a", "", "b\"", "y"] becomes ["x", "a\t\tb", "y"].
+                            bool bQuoted = false;
                             for (int i = 0; i < strLineElements.Length; i++)
                             {
+                                if (bQuoted)
+                                {
+                                    bQuoted = !strLineElements[i].EndsWith("\"");
+                                    if (!bQuoted) { strLineElements[i] = strLineElements[i].Remove(strLineElements[i].Length - 1); }
+                                    strLineElements[i - 1] += oSpliter[0] + strLineElements[i];
+                                    // Every merge shortens the row by one, so the column-count
+                                    // checks in the parsers apply to the merged row.
+                                    RemoveAt(ref strLineElements, i);
+                                    i--;
+                                }
                                 // Empty fields are skipped because indexing their first character
                                 // would throw.
-                                if (strLineElements[i] != "")
+                                else if (strLineElements[i] != "")
                                 {
-                                    if (strLineElements[i][0] == '\"') { strLineElements[i] = strLineElements[i].Remove(0, 1); }
-                                    else if (i > 0 && strLineElements[i][strLineElements[i].Length - 1] == '\"')
+                                    if (strLineElements[i][0] == '\"')
                                     {
-                                        strLineElements[i] = strLineElements[i].Remove(strLineElements[i].Length - 1);
-                                        strLineElements[i - 1] += oSpliter[0] + strLineElements[i];
-                                        // Every merge shortens the row by one, so the column-count
-                                        // checks in the parsers apply to the merged row.
-                                        RemoveAt(ref strLineElements, i);
-                                        i--;
+                                        strLineElements[i] = strLineElements[i].Remove(0, 1);
+                                        // A cell quoted without a tab ends in its own element.
+                                        bQuoted = !strLineElements[i].EndsWith("\"");
+                                        if (!bQuoted) { strLineElements[i] = strLineElements[i].Remove(strLineElements[i].Length - 1); }
                                     }
                                     strLine.Replace('\"', ' ');
                                 }
@@ -100,6 +109,10 @@ namespace IxtaVia.Models
                 // The shared connection must leave the transaction, or every later command fails.
                 cmd?.TransactionEnd(false);
                 nLinesImportedCount = 0;
+            }
+            finally
+            {
+                oStreamReaderFile?.Dispose();
             }
             return bResult;
         }

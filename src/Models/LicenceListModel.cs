@@ -196,7 +196,7 @@ namespace IxtaVia.Models
         }
 
         // Read query results (data table)
-        if (bResult) DataRead(oResult);
+        if (bResult) bResult = DataRead(oResult);
       }
       catch (Exception)
       {

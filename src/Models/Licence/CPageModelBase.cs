@@ -233,13 +233,11 @@ namespace IxtaVia.Models.Licence
         {
             try
             {
-                // Only a "\n" not preceded by a backslash becomes a newline. So "\\n" survives
-                // this step and turns into a literal "\n" when the double backslashes collapse
-                // below. Null passes through as null.
-                Regex oRegEx = new Regex(@"(?<!\\)\\n");
-                strText = oRegEx.Replace(strText, "\n");
-
-                strText = strText.Replace("\\\\", "\\");
+                // One pass from left to right: "\\" becomes a backslash and "\n" a newline, so
+                // "\\n" turns into a literal "\n" and "\\\n" into a backslash and a newline.
+                // Null passes through as null.
+                Regex oRegEx = new Regex(@"\\(\\|n)");
+                strText = oRegEx.Replace(strText, oMatch => oMatch.Groups[1].Value == "n" ? "\n" : "\\");
             }
             catch (Exception)
             {

@@ -74,7 +74,7 @@ namespace IxtaVia.Models.Licence.Dialogs
             {
                 // Both values go under the same key with SearchMode.UserOnly.
                 bResult = m_oRegistryHelper.RegistryValueSet("FormattingFontFamily", m_oFontFamily.Source, RegistryHelper.SearchMode.UserOnly);
-                bResult = m_oRegistryHelper.RegistryValueSet("FormattingFontSize", m_nFontSize, RegistryHelper.SearchMode.UserOnly);
+                bResult = m_oRegistryHelper.RegistryValueSet("FormattingFontSize", m_nFontSize, RegistryHelper.SearchMode.UserOnly) && bResult;
             }
             catch (Exception)
             {
