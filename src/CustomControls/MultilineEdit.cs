@@ -8,7 +8,7 @@ using System.Windows.Media;
 
 namespace IxtaVia.CustomControls
 {
-    #region Muntinle-Edit Definition
+    #region MultilineEdit Definition
     /// <summary>
     /// RichTextBox whose geometry, font and text come from dependency properties. Text is kept as
     /// one Paragraph per line. Text that overflows the fixed height is either trimmed while typing
@@ -753,10 +753,10 @@ namespace IxtaVia.CustomControls
                                     {
                                         // The previous run is merged into the caret run, and the
                                         // caret stays before the original text.
-                                        int nLenghtOriginal = oCaretRun.Text.Length;
+                                        int nLengthOriginal = oCaretRun.Text.Length;
                                         oCaretRun.Text = ((Run)oCaretRun.PreviousInline).Text + oCaretRun.Text;
                                         CaretPosition.Paragraph.Inlines.Remove(oCaretRun.PreviousInline);
-                                        CaretPosition = oCaretRun.ContentEnd.GetPositionAtOffset(-nLenghtOriginal);
+                                        CaretPosition = oCaretRun.ContentEnd.GetPositionAtOffset(-nLengthOriginal);
                                         return;
                                     }
                                 }

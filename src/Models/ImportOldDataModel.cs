@@ -43,7 +43,7 @@ namespace IxtaVia.Models
                 oStreamReaderFile = new StreamReader(strFileName, oEncoding, true);
                 string strLine = "";
                 string[] strLineElements;
-                char[] oSpliter = { '\t' };
+                char[] oSplitter = { '\t' };
 
                 if (cmd != null)
                 {
@@ -60,7 +60,7 @@ namespace IxtaVia.Models
                             strLine.Replace('\'', ' ');
                             // Split keeps empty fields, so "a\t\tb" gives three elements and
                             // column indexes stay fixed even when cells are blank.
-                            strLineElements = strLine.Split(oSpliter);
+                            strLineElements = strLine.Split(oSplitter);
                             // This rejoins a quoted cell that contained tabs. Its opening and
                             // closing quotes are dropped. Each later element up to the one that
                             // ends in a quote, empty ones included, is appended with a tab to the
@@ -74,7 +74,7 @@ namespace IxtaVia.Models
                                 {
                                     bQuoted = !strLineElements[i].EndsWith("\"");
                                     if (!bQuoted) { strLineElements[i] = strLineElements[i].Remove(strLineElements[i].Length - 1); }
-                                    strLineElements[i - 1] += oSpliter[0] + strLineElements[i];
+                                    strLineElements[i - 1] += oSplitter[0] + strLineElements[i];
                                     // Every merge shortens the row by one, so the column-count
                                     // checks in the parsers apply to the merged row.
                                     RemoveAt(ref strLineElements, i);
@@ -159,7 +159,7 @@ namespace IxtaVia.Models
             const int I_COLUMN_PICTURE_PATH = 9;
 
             const int I_COLUMN_VENUE = 10;
-            const int I_COLUMN_DATE_EXCERCISE_VENUE = 11;
+            const int I_COLUMN_DATE_EXERCISE_VENUE = 11;
             const int I_COLUMN_CROSSOUT = 56;
 
             const int I_COLUMN_COMPETITION = 14;
@@ -223,7 +223,7 @@ namespace IxtaVia.Models
                 ((Page1Model)oLicenceModel.m_oPageModel[nIndex]).m_strField1 = strLineElements[3];
                 nIndex++;
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_strField1 = strLineElements[I_COLUMN_VENUE];
-                ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_oDate1 = DateTimeConvert(strLineElements[I_COLUMN_DATE_EXCERCISE_VENUE]);
+                ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_oDate1 = DateTimeConvert(strLineElements[I_COLUMN_DATE_EXERCISE_VENUE]);
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_bCrossout1 = false;
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_bCrossout2 = false;
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_bCrossout3 = false;
@@ -327,7 +327,7 @@ namespace IxtaVia.Models
             const int I_COLUMN_BIRTHPLACE = 8;
 
             const int I_COLUMN_VENUE = 10;
-            const int I_COLUMN_DATE_EXCERCISE_VENUE = 11;
+            const int I_COLUMN_DATE_EXERCISE_VENUE = 11;
             const int I_COLUMN_CROSSOUT = 59;
 
             const int I_COLUMN_COMPETITION = 13;
@@ -395,7 +395,7 @@ namespace IxtaVia.Models
                 ((Page1Model)oLicenceModel.m_oPageModel[nIndex]).m_strField1 = strLineElements[3];
                 nIndex++;
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_strField1 = strLineElements[I_COLUMN_VENUE];
-                ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_oDate1 = DateTimeConvert(strLineElements[I_COLUMN_DATE_EXCERCISE_VENUE]);
+                ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_oDate1 = DateTimeConvert(strLineElements[I_COLUMN_DATE_EXERCISE_VENUE]);
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_bCrossout1 = false;
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_bCrossout2 = false;
                 ((Page2Model)oLicenceModel.m_oPageModel[nIndex]).m_bCrossout3 = false;

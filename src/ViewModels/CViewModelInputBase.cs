@@ -20,8 +20,8 @@ namespace IxtaVia.ViewModels
             {
                 // DeclaredOnly limits the check to properties declared on the concrete derived
                 // type, so properties inherited from base classes are never validated here.
-                System.Reflection.PropertyInfo[] oPropertes = GetType().GetProperties(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
-                foreach (System.Reflection.PropertyInfo oPropertyInfo in oPropertes) {
+                System.Reflection.PropertyInfo[] oProperties = GetType().GetProperties(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+                foreach (System.Reflection.PropertyInfo oPropertyInfo in oProperties) {
                     // Runs the validation rules live on the current value, and only the first
                     // failing rule's message is stored.
                     IEnumerable<ValidationResult> oErrors = (IEnumerable<ValidationResult>)GetErrors(oPropertyInfo.Name);

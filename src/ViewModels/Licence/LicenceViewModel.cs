@@ -427,7 +427,7 @@ namespace IxtaVia.ViewModels.Licence
         {
             // Returning true allows the view to close. It starts false so that Cancel, a failed
             // save or an exception keeps the view open.
-            bool bRestult = false;
+            bool bResult = false;
 
             try
             {
@@ -442,12 +442,12 @@ namespace IxtaVia.ViewModels.Licence
                     {
                         if (Save())
                         {
-                            bRestult = true;
+                            bResult = true;
                         }
                     }
                     else
                     {
-                        bRestult = true;
+                        bResult = true;
                     }
                 }
             }
@@ -455,7 +455,7 @@ namespace IxtaVia.ViewModels.Licence
             {
             }
 
-            return (bRestult);
+            return (bResult);
         }
 
         /// <summary>
