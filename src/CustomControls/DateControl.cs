@@ -37,8 +37,8 @@ namespace IxtaVia.CustomControls
             = DependencyProperty.Register("m_bLabelGap", typeof(bool), typeof(DateControl),
                                           new PropertyMetadata(false));
 
-        public static readonly DependencyProperty m_bButtonVisibilityProperty
-            = DependencyProperty.Register("m_bButtonVisibility", typeof(Visibility), typeof(DateControl),
+        public static readonly DependencyProperty m_oButtonVisibilityProperty
+            = DependencyProperty.Register("m_oButtonVisibility", typeof(Visibility), typeof(DateControl),
                                           new PropertyMetadata(Visibility.Visible));
 
         /// <summary>
@@ -141,11 +141,11 @@ namespace IxtaVia.CustomControls
             set { SetValue(m_bLabelGapProperty, value); }
         }
 
-        public Visibility m_bButtonVisibility
+        public Visibility m_oButtonVisibility
         {
-            get => (Visibility)GetValue(m_bButtonVisibilityProperty);
+            get => (Visibility)GetValue(m_oButtonVisibilityProperty);
 
-            set { SetValue(m_bButtonVisibilityProperty, value); }
+            set { SetValue(m_oButtonVisibilityProperty, value); }
         }
 
         public DateTime? m_oDate

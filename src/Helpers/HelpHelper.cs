@@ -22,7 +22,7 @@ namespace IxtaVia.Helpers
         static HelpHelper()
         {
             // dependency registration
-            HelpTopicProperty = DependencyProperty.RegisterAttached("HelpString", typeof(string), typeof(HelpHelper));
+            HelpTopicProperty = DependencyProperty.RegisterAttached("HelpTopic", typeof(string), typeof(HelpHelper));
 
             // If registration fails here, HelpCommand stays null and F1 is not bound.
             try

@@ -32,8 +32,8 @@ namespace IxtaVia.Helpers
                 ControlValuesHelper oControlValuesHelper = new ControlValuesHelper();
                 // Looks the text up among the "LicenceType" entries and returns the matching key;
                 // any exception returns null.
-                KeyValuePair<int, string> oSubscriptionsTableElement = oControlValuesHelper.NodeItemsIntValueGet("LicenceType", false).Find(oValue => oValue.Value == (string)value);
-                return (oSubscriptionsTableElement.Key);
+                KeyValuePair<int, string> oLicenceTypeElement = oControlValuesHelper.NodeItemsIntValueGet("LicenceType", false).Find(oValue => oValue.Value == (string)value);
+                return (oLicenceTypeElement.Key);
             }
             catch (Exception ex)
             {

@@ -13,7 +13,7 @@ namespace IxtaVia.Helpers
         /// The default of 0 does not run the callback, so Width stays untouched until a value is
         /// set.
         /// </summary>
-        public static readonly DependencyProperty m_oWidthMMProperty = DependencyProperty.RegisterAttached
+        public static readonly DependencyProperty m_nWidthMMProperty = DependencyProperty.RegisterAttached
         (
             "m_nWidthMM",
             typeof(int),
@@ -22,12 +22,12 @@ namespace IxtaVia.Helpers
         );
         public static int Getm_nWidthMM(DependencyObject oObject)
         {
-            return (int)oObject.GetValue(m_oWidthMMProperty);
+            return (int)oObject.GetValue(m_nWidthMMProperty);
         }
 
         public static void Setm_nWidthMM(DependencyObject oObject, int oValue)
         {
-            oObject.SetValue(m_oWidthMMProperty, oValue);
+            oObject.SetValue(m_nWidthMMProperty, oValue);
         }
 
         private static void WidthChangedCallback
@@ -47,7 +47,7 @@ namespace IxtaVia.Helpers
             }
         }
 
-        public static readonly DependencyProperty m_oHeightMMProperty = DependencyProperty.RegisterAttached
+        public static readonly DependencyProperty m_nHeightMMProperty = DependencyProperty.RegisterAttached
         (
             "m_nHeightMM",
             typeof(int),
@@ -56,12 +56,12 @@ namespace IxtaVia.Helpers
         );
         public static int Getm_nHeightMM(DependencyObject oObject)
         {
-            return (int)oObject.GetValue(m_oHeightMMProperty);
+            return (int)oObject.GetValue(m_nHeightMMProperty);
         }
 
         public static void Setm_nHeightMM(DependencyObject oObject, int oValue)
         {
-            oObject.SetValue(m_oHeightMMProperty, oValue);
+            oObject.SetValue(m_nHeightMMProperty, oValue);
         }
 
         private static void HeightChangedCallback

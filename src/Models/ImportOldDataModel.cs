@@ -511,10 +511,10 @@ namespace IxtaVia.Models
             {
                 if (strDate.Trim() == "") { return null; }
                 // Dates are parsed with de-DE rules, so "03.04.2001" is 3 April 2001.
-                System.Globalization.CultureInfo provUS = new System.Globalization.CultureInfo("de-DE");
+                System.Globalization.CultureInfo oCultureDe = new System.Globalization.CultureInfo("de-DE");
                 try
                 {
-                    Date = Convert.ToDateTime(strDate.Trim(), provUS);
+                    Date = Convert.ToDateTime(strDate.Trim(), oCultureDe);
                 }
                 catch (Exception) { Date = new DateTime(1900, 1, 1); }
             }

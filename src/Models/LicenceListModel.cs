@@ -251,23 +251,23 @@ namespace IxtaVia.Models
         m_oLicenceList.Clear();
 
         // Process returned records
-        foreach (DataRow m_oRow in oResult.Tables[0].Rows)
+        foreach (DataRow oRow in oResult.Tables[0].Rows)
         {
           // Create new list item
-          LicenceListItemModel m_oListItem = new LicenceListItemModel();
+          LicenceListItemModel oListItem = new LicenceListItemModel();
 
           // Read data from query result
-          m_oListItem.m_nLicence_id = m_oRow.Field<int>("licence_id");
+          oListItem.m_nLicence_id = oRow.Field<int>("licence_id");
 
-          m_oListItem.m_strRegistrationNumber = StringSanitize(m_oRow.Field<string>("RegistrationNumber"));
-          m_oListItem.m_strIdentifier = StringSanitize(m_oRow.Field<string>("Identifier"));
-          m_oListItem.m_strNameFirst = StringSanitize(m_oRow.Field<string>("NameFirst"));          
-          m_oListItem.m_strName = StringSanitize(m_oRow.Field<string>("Name"));
-          m_oListItem.m_oLicenceType = (LicenceModel.eLicenceType)m_oRow.Field<int>("Type");
-          m_oListItem.m_oDateQualification = m_oRow.Field<DateTime?>("DateQualification");
+          oListItem.m_strRegistrationNumber = StringSanitize(oRow.Field<string>("RegistrationNumber"));
+          oListItem.m_strIdentifier = StringSanitize(oRow.Field<string>("Identifier"));
+          oListItem.m_strNameFirst = StringSanitize(oRow.Field<string>("NameFirst"));          
+          oListItem.m_strName = StringSanitize(oRow.Field<string>("Name"));
+          oListItem.m_oLicenceType = (LicenceModel.eLicenceType)oRow.Field<int>("Type");
+          oListItem.m_oDateQualification = oRow.Field<DateTime?>("DateQualification");
 
           // Add item to list
-          m_oLicenceList.Add(m_oListItem);
+          m_oLicenceList.Add(oListItem);
         }
 
         bResult = true;

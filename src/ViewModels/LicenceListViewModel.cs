@@ -464,25 +464,26 @@ namespace IxtaVia.ViewModels
 
                     PrintTicket oPrintTicket = null;
                     // The ticket from the dialog is checked against what the queue supports, and
-                    // oVR.ValidatedPrintTicket holds the settings the printer will actually use.
-                    var oVR = oPrintModel.m_oPrintQueueSelected.MergeAndValidatePrintTicket(oPrintDialogViewModel.m_oPrintTicket, null);
-                    oPrintTicket = oVR.ValidatedPrintTicket;
+                    // oValidationResult.ValidatedPrintTicket holds the settings the printer will
+                    // actually use.
+                    var oValidationResult = oPrintModel.m_oPrintQueueSelected.MergeAndValidatePrintTicket(oPrintDialogViewModel.m_oPrintTicket, null);
+                    oPrintTicket = oValidationResult.ValidatedPrintTicket;
                     bool bProceed = true;
                     if (oPrintDialogViewModel.m_bDuplexManualSelected)
                     {
                         if (bProceed)
                             if (oPrintDialogViewModel.m_bPrintAdvanced)
                             {
-                                var oVRprint = PrintWindowsDialogShow(oPrintModel.m_oPrintQueueSelected, oPrintTicket);
-                                if (oVRprint == null)
+                                var oPrintDialogResult = PrintWindowsDialogShow(oPrintModel.m_oPrintQueueSelected, oPrintTicket);
+                                if (oPrintDialogResult == null)
                                     bProceed = false;
                                 else
                                 {
                                     // The user may pick another printer in the Windows dialog. The
                                     // queue is replaced so that the page size and the saved
                                     // printer name follow that choice.
-                                    oPrintModel.m_oPrintQueueSelected = oVRprint.Value.Key;
-                                    oPrintTicket = oVRprint.Value.Value;
+                                    oPrintModel.m_oPrintQueueSelected = oPrintDialogResult.Value.Key;
+                                    oPrintTicket = oPrintDialogResult.Value.Value;
                                     // Manual duplex turns the sheets by hand, so a two-sided
                                     // setting picked in the Windows dialog is warned about. An
                                     // unset Duplexing is accepted.
@@ -509,7 +510,7 @@ namespace IxtaVia.ViewModels
                     {
                         bool bDuplexed = false;
                         if (!bDuplexed)
-                            if (oPrintDialogViewModel.m_oPrintTicket.Duplexing != oVR.ValidatedPrintTicket.Duplexing)
+                            if (oPrintDialogViewModel.m_oPrintTicket.Duplexing != oValidationResult.ValidatedPrintTicket.Duplexing)
                             {
                                 if (oDialog.MessageBoxShow(Resources.Message.IDS_WARNING_PRINTER_DUPLEX_NOT_SUPPORTED, MessageBoxButton.YesNoCancel, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
                                     bProceed = false;
@@ -518,13 +519,13 @@ namespace IxtaVia.ViewModels
                         if (bProceed)
                             if (oPrintDialogViewModel.m_bPrintAdvanced)
                             {
-                                var oVRprint = PrintWindowsDialogShow(oPrintModel.m_oPrintQueueSelected, oPrintTicket);
-                                if (oVRprint == null)
+                                var oPrintDialogResult = PrintWindowsDialogShow(oPrintModel.m_oPrintQueueSelected, oPrintTicket);
+                                if (oPrintDialogResult == null)
                                     bProceed = false;
                                 else
                                 {
-                                    oPrintModel.m_oPrintQueueSelected = oVRprint.Value.Key;
-                                    oPrintTicket = oVRprint.Value.Value;
+                                    oPrintModel.m_oPrintQueueSelected = oPrintDialogResult.Value.Key;
+                                    oPrintTicket = oPrintDialogResult.Value.Value;
                                     if (!bDuplexed)
                                         if (oPrintTicket.Duplexing != Duplexing.TwoSidedShortEdge)
                                         {
@@ -722,13 +723,13 @@ namespace IxtaVia.ViewModels
             // duplexing puts them on the two sides of one sheet.
             foreach (var oItem in oLicencePrintList)
             {
-                var oPrintControl = new PrintFrontControl();
-                oPrintControl.DataContext = oItem;
-                oControlList.Add(oPrintControl);
+                var oPrintFrontControl = new PrintFrontControl();
+                oPrintFrontControl.DataContext = oItem;
+                oControlList.Add(oPrintFrontControl);
 
-                var oPrintControl2 = new PrintBackControl();
-                oPrintControl2.DataContext = oItem;
-                oControlList.Add(oPrintControl2);
+                var oPrintBackControl = new PrintBackControl();
+                oPrintBackControl.DataContext = oItem;
+                oControlList.Add(oPrintBackControl);
             }
             return oControlList;
         }

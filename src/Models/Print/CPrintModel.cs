@@ -49,16 +49,16 @@ namespace IxtaVia.Models.Print
         PrintQueueCollection queCollectionOriginal;
 
         // Stores private instance of Printe Queue but sorted alphabetically
-        ObservableCollection<PrintQueue> m_oPrintQueueUnsorted;
+        ObservableCollection<PrintQueue> oPrintQueueSorted;
 
         //Create list of currently installed print queues (printers) which is enumerated by enumerationFlags
         queCollectionOriginal = localPrintServer.GetPrintQueues(enumerationFlags);
 
         //Sort print queue alphabetically
-        m_oPrintQueueUnsorted = new ObservableCollection<PrintQueue>(queCollectionOriginal.OrderBy(oPrinter => oPrinter.FullName));
+        oPrintQueueSorted = new ObservableCollection<PrintQueue>(queCollectionOriginal.OrderBy(oPrinter => oPrinter.FullName));
 
         // Create a print queue collection which is read only to stop modification of the collection
-        m_oPrintQueueCollection = new ReadOnlyObservableCollection<PrintQueue>(m_oPrintQueueUnsorted);
+        m_oPrintQueueCollection = new ReadOnlyObservableCollection<PrintQueue>(oPrintQueueSorted);
 
         // Stores the print que that is registered as the default printer i.e. user default
         PrintQueue DefaultPrinterQueue = LocalPrintServer.GetDefaultPrintQueue();

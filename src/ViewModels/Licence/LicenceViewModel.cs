@@ -115,7 +115,7 @@ namespace IxtaVia.ViewModels.Licence
         public ObservableCollection<KeyValuePair<string, double>> m_oZoomValues { get; private set; }
         #region Pages
         /// <summary>
-        /// Reference to the LicenceFormPage_1-object of the universal form
+        /// Reference to the page 1 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage1ViewModel
         {
@@ -124,7 +124,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_2-object of the universal form
+        /// Reference to the page 2 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage2ViewModel
         {
@@ -132,7 +132,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_3-object of the universal form
+        /// Reference to the page 3 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage3ViewModel
         {
@@ -142,7 +142,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_4-object of the universal form
+        /// Reference to the page 4 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage4ViewModel
         {
@@ -150,7 +150,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_5-object of the universal form
+        /// Reference to the page 5 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage5ViewModel
         {
@@ -158,7 +158,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_6-object of the universal form
+        /// Reference to the page 6 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage6ViewModel
         {
@@ -166,7 +166,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_7-object of the universal form
+        /// Reference to the page 7 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage7ViewModel
         {
@@ -174,7 +174,7 @@ namespace IxtaVia.ViewModels.Licence
         }
 
         /// <summary>
-        /// Reference to the LicenceFormPage_8-object of the universal form
+        /// Reference to the page 8 view model of the universal form
         /// </summary>
         public CViewModelBase m_oPage8ViewModel
         {
@@ -329,7 +329,7 @@ namespace IxtaVia.ViewModels.Licence
 
         #region Constructor 
         /// <summary>
-        /// Constructor for the LicenceFormViewModel class
+        /// Constructor for the LicenceViewModel class
         /// </summary>
         /// @param[in] oLicenceModel     Reference to Data Model of a licence form 
         public LicenceViewModel(LicenceModel oLicenceModel)

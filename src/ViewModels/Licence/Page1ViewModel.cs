@@ -46,7 +46,7 @@ namespace IxtaVia.ViewModels.Licence
 
         #region Constructor
         /// <summary>
-        /// Constructor for the LicenceFormPage_1 class
+        /// Constructor for the Page1ViewModel class
         /// </summary>
         /// @param[in] bPrint           Flag if the form should be printed on a pre-printed paper
         /// @param[in] oPage1Model      Reference to Data Model of the Licence form Page Model

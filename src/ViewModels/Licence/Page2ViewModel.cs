@@ -177,7 +177,7 @@ namespace IxtaVia.ViewModels.Licence
 
         #region Constructor
         /// <summary>
-        /// Constructor for the LicenceFormPage_2 class
+        /// Constructor for the Page2ViewModel class
         /// </summary>
         /// @param[in] bPrint            Flag if the form should be printed on a pre-printed paper
         /// @param[in] oPage2Model       Reference to Data Model of the Licence form Page Model

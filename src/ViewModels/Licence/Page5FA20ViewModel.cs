@@ -105,7 +105,7 @@ namespace IxtaVia.ViewModels.Licence
 
         #region Constructor
         /// <summary>
-        /// Constructor for the LicenceFormPage_5 class
+        /// Constructor for the Page5FA20ViewModel class
         /// </summary>
         /// @param[in] bPrint           Flag if the form should be printed on a pre-printed paper
         /// @param[in] oPage5Model      Reference to Data Model of the Licence form Page Model

@@ -56,14 +56,14 @@ namespace IxtaVia.Views.UserControls
 
         private void AutoZoomUpdate()
         {
-            double dScale1, dScale2;
+            double dScaleWidth, dScaleHeight;
             // 10 units are kept as margin. For example, a viewer 810 wide with content 800 wide
             // gives 1.0. Content Width and Height must be set, otherwise they are NaN and so is
             // the scale.
-            dScale1 = (m_oScroll.ActualWidth - 10.0d) / m_oContent.Width;
-            dScale2 = (m_oScroll.ActualHeight - 10.0d) / m_oContent.Height;
+            dScaleWidth = (m_oScroll.ActualWidth - 10.0d) / m_oContent.Width;
+            dScaleHeight = (m_oScroll.ActualHeight - 10.0d) / m_oContent.Height;
             // The smaller ratio keeps the whole page visible in both directions.
-            double dScale = Math.Min(dScale1, dScale2);
+            double dScale = Math.Min(dScaleWidth, dScaleHeight);
             m_oScale.ScaleX = dScale;
             m_oScale.ScaleY = dScale;
         }
