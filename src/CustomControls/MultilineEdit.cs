@@ -307,7 +307,7 @@ namespace IxtaVia.CustomControls
             try
             {
                 MultilineEdit oOwner = (oObject as MultilineEdit);
-                (oObject as MultilineEdit).FontWeight = ((bool)oEventArgs.NewValue) ? FontWeights.Bold : FontWeights.Normal;
+                oOwner.FontWeight = ((bool)oEventArgs.NewValue) ? FontWeights.Bold : FontWeights.Normal;
                 oOwner.m_bCanOverflow = true;
             }
             catch (Exception)
@@ -328,7 +328,7 @@ namespace IxtaVia.CustomControls
             try
             {
                 MultilineEdit oOwner = (oObject as MultilineEdit);
-                (oObject as MultilineEdit).FontStyle = ((bool)oEventArgs.NewValue) ? FontStyles.Italic : FontStyles.Normal;
+                oOwner.FontStyle = ((bool)oEventArgs.NewValue) ? FontStyles.Italic : FontStyles.Normal;
                 oOwner.m_bCanOverflow = true;
             }
             catch (Exception)

@@ -39,7 +39,7 @@ namespace IxtaVia.Helpers
             try
             {
                 // MM into pixel - Umrechnen von MM auf pixel 1 pixel == 0,26459cm / 1mm=3,7798pixel
-                ((FrameworkElement)(object)oObject).Width = ((int)oEventArgs.NewValue) * 0.3779527;
+                ((FrameworkElement)oObject).Width = ((int)oEventArgs.NewValue) * 0.3779527;
             }
             catch (Exception)
             {
@@ -73,7 +73,7 @@ namespace IxtaVia.Helpers
             try
             {
                 // MM into pixel - Umrechnen von MM auf pixel 1 pixel == 0,26459cm / 1mm=3,7798pixel
-                ((FrameworkElement)(object)oObject).Height = ((int)oEventArgs.NewValue) * 0.3779527;
+                ((FrameworkElement)oObject).Height = ((int)oEventArgs.NewValue) * 0.3779527;
             }
             catch (Exception)
             {

@@ -66,28 +66,28 @@ namespace IxtaVia.Models.Licence
       try
       {
         // A database NULL in a string column comes back as null here, not "".
-        m_strField1 = (String)oResult.Tables[0].Rows[0].Field<String>("Page4Field1");
+        m_strField1 = oResult.Tables[0].Rows[0].Field<String>("Page4Field1");
         m_oField1Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Field1Formatting"));
-        m_strField2 = (String)oResult.Tables[0].Rows[0].Field<String>("Page4Field2");
+        m_strField2 = oResult.Tables[0].Rows[0].Field<String>("Page4Field2");
         m_oField2Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Field2Formatting"));
-        m_strField3 = (String)oResult.Tables[0].Rows[0].Field<String>("Page4Field3");
+        m_strField3 = oResult.Tables[0].Rows[0].Field<String>("Page4Field3");
         m_oField3Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Field3Formatting"));
-        m_strField4 = (String)oResult.Tables[0].Rows[0].Field<String>("Page4Field4");
+        m_strField4 = oResult.Tables[0].Rows[0].Field<String>("Page4Field4");
         m_oField4Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Field4Formatting"));
         // Field<Boolean> throws on a NULL value, so a NULL crossout column makes the whole read
         // return false.
-        m_bCrossout1 = (Boolean)oResult.Tables[0].Rows[0].Field<Boolean>("Page4Crossout1");
-        m_bCrossout2 = (Boolean)oResult.Tables[0].Rows[0].Field<Boolean>("Page4Crossout2");
-        m_strInstructor1 = (String)oResult.Tables[0].Rows[0].Field<String>("Page4Instructor1");
+        m_bCrossout1 = oResult.Tables[0].Rows[0].Field<Boolean>("Page4Crossout1");
+        m_bCrossout2 = oResult.Tables[0].Rows[0].Field<Boolean>("Page4Crossout2");
+        m_strInstructor1 = oResult.Tables[0].Rows[0].Field<String>("Page4Instructor1");
         m_oInstructor1Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Instructor1Formatting"));
-        m_strInstructor2 = (String)oResult.Tables[0].Rows[0].Field<String>("Page4Instructor2");
+        m_strInstructor2 = oResult.Tables[0].Rows[0].Field<String>("Page4Instructor2");
         m_oInstructor2Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Instructor2Formatting"));
         // A NULL date column maps to a null m_oDate1.
-        m_oDate1 = (Nullable<DateTime>)oResult.Tables[0].Rows[0].Field<Nullable<DateTime>>("Page4Date1");
+        m_oDate1 = oResult.Tables[0].Rows[0].Field<Nullable<DateTime>>("Page4Date1");
         m_oDate1Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page4Date1Formatting"));
         return (true);
       }
-      catch (Exception oException)
+      catch (Exception)
       {
         return (false);
       }
@@ -200,7 +200,7 @@ namespace IxtaVia.Models.Licence
         oParameter.Value = m_oDate1Formatting.ToString();
         oParameterList.Add(oParameter);
       }
-      catch (Exception oException)
+      catch (Exception)
       {
         return (false);
       }

@@ -52,19 +52,19 @@ namespace IxtaVia.Models.Licence
     {
       try
       {
-        m_strField1 = (String)oResult.Tables[0].Rows[0].Field<String>("Page5Field1");
+        m_strField1 = oResult.Tables[0].Rows[0].Field<String>("Page5Field1");
         m_oField1Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page5Field1Formatting"));
-        m_strField2 = (String)oResult.Tables[0].Rows[0].Field<String>("Page5Field2");
+        m_strField2 = oResult.Tables[0].Rows[0].Field<String>("Page5Field2");
         m_oField2Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page5Field2Formatting"));
-        m_strField3 = (String)oResult.Tables[0].Rows[0].Field<String>("Page5Field3");
+        m_strField3 = oResult.Tables[0].Rows[0].Field<String>("Page5Field3");
         m_oField3Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page5Field3Formatting"));
-        m_strInstructor1 = (String)oResult.Tables[0].Rows[0].Field<String>("Page5Instructor1");
+        m_strInstructor1 = oResult.Tables[0].Rows[0].Field<String>("Page5Instructor1");
         m_oInstructor1Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page5Instructor1Formatting"));
-        m_oDate1 = (Nullable<DateTime>)oResult.Tables[0].Rows[0].Field<Nullable<DateTime>>("Page5Date1");
+        m_oDate1 = oResult.Tables[0].Rows[0].Field<Nullable<DateTime>>("Page5Date1");
         m_oDate1Formatting.FromString(oResult.Tables[0].Rows[0].Field<String>("Page5Date1Formatting"));
         return (true);
       }
-      catch (Exception oException)
+      catch (Exception)
       {
         return (false);
       }
@@ -138,7 +138,7 @@ namespace IxtaVia.Models.Licence
         oParameter.Value = m_oDate1Formatting.ToString();
         oParameterList.Add(oParameter);
       }
-      catch (Exception oException)
+      catch (Exception)
       {
         return (false);
       }

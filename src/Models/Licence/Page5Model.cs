@@ -58,13 +58,13 @@ namespace IxtaVia.Models.Licence
             {
                 // Field<string> returns null for a DBNull column, so a text can end up null here
                 // rather than "".
-                m_strField1 = (string)oResult.Tables[0].Rows[0].Field<string>("Page5Field1");
+                m_strField1 = oResult.Tables[0].Rows[0].Field<string>("Page5Field1");
                 m_oField1Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page5Field1Formatting"));
-                m_strField2 = (string)oResult.Tables[0].Rows[0].Field<string>("Page5Field2");
+                m_strField2 = oResult.Tables[0].Rows[0].Field<string>("Page5Field2");
                 m_oField2Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page5Field2Formatting"));
-                m_strInstructor1 = (string)oResult.Tables[0].Rows[0].Field<string>("Page5Instructor1");
+                m_strInstructor1 = oResult.Tables[0].Rows[0].Field<string>("Page5Instructor1");
                 m_oInstructor1Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page5Instructor1Formatting"));
-                m_strInstructor2 = (string)oResult.Tables[0].Rows[0].Field<string>("Page5Instructor2");
+                m_strInstructor2 = oResult.Tables[0].Rows[0].Field<string>("Page5Instructor2");
                 m_oInstructor2Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page5Instructor2Formatting"));
                 // Read as nullable so a DBNull date becomes null instead of throwing.
                 m_oDate1 = oResult.Tables[0].Rows[0].Field<DateTime?>("Page5Date1");
@@ -74,7 +74,7 @@ namespace IxtaVia.Models.Licence
 
                 bResult = true;
             }
-            catch (Exception oException)
+            catch (Exception)
             {
                 bResult = false;
             }
@@ -190,7 +190,7 @@ namespace IxtaVia.Models.Licence
 
                 oParameterList.Add(oParameter);
             }
-            catch (Exception oException)
+            catch (Exception)
             {
                 return false;
             }

@@ -61,24 +61,24 @@ namespace IxtaVia.Models.Licence
             {
                 // Field<string> returns null for a DBNull column, so a text can end up null here
                 // rather than "".
-                m_strField1 = (string)oResult.Tables[0].Rows[0].Field<string>("Page6Field1");
+                m_strField1 = oResult.Tables[0].Rows[0].Field<string>("Page6Field1");
                 m_oField1Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page6Field1Formatting"));
-                m_strField2 = (string)oResult.Tables[0].Rows[0].Field<string>("Page6Field2");
+                m_strField2 = oResult.Tables[0].Rows[0].Field<string>("Page6Field2");
                 m_oField2Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page6Field2Formatting"));
-                m_strField3 = (string)oResult.Tables[0].Rows[0].Field<string>("Page6Field3");
+                m_strField3 = oResult.Tables[0].Rows[0].Field<string>("Page6Field3");
                 m_oField3Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page6Field3Formatting"));
-                m_strField4 = (string)oResult.Tables[0].Rows[0].Field<string>("Page6Field4");
+                m_strField4 = oResult.Tables[0].Rows[0].Field<string>("Page6Field4");
                 m_oField4Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page6Field4Formatting"));
-                m_bCrossout1 = (bool)oResult.Tables[0].Rows[0].Field<bool>("Page6Crossout1");
-                m_bCrossout2 = (bool)oResult.Tables[0].Rows[0].Field<bool>("Page6Crossout2");
-                m_bCrossout3 = (bool)oResult.Tables[0].Rows[0].Field<bool>("Page6Crossout3");
+                m_bCrossout1 = oResult.Tables[0].Rows[0].Field<bool>("Page6Crossout1");
+                m_bCrossout2 = oResult.Tables[0].Rows[0].Field<bool>("Page6Crossout2");
+                m_bCrossout3 = oResult.Tables[0].Rows[0].Field<bool>("Page6Crossout3");
                 // Read as nullable so a DBNull date becomes null instead of throwing.
                 m_oDate1 = oResult.Tables[0].Rows[0].Field<DateTime?>("Page6Date1");
                 m_oDate1Formatting.FromString(oResult.Tables[0].Rows[0].Field<string>("Page6Date1Formatting"));
 
                 bResult = true;
             }
-            catch (Exception oException)
+            catch (Exception)
             {
                 bResult = false;
             }
@@ -203,7 +203,7 @@ namespace IxtaVia.Models.Licence
 
                 oParameterList.Add(oParameter);
             }
-            catch (Exception oException)
+            catch (Exception)
             {
                 return false;
             }

@@ -240,8 +240,7 @@ namespace IxtaVia.ViewModels.Licence
                     if (oPicture == null)
                     {
                         // Show no image found 
-                        DialogHelper oDialogHelper2 = new DialogHelper();
-                        oDialogHelper2.MessageBoxShow(Message.IDS_ERROR_PICTURE_LOAD, MessageBoxButton.OKCancel, MessageBoxImage.Error, MessageBoxResult.Cancel);
+                        oDialogHelper.MessageBoxShow(Message.IDS_ERROR_PICTURE_LOAD, MessageBoxButton.OKCancel, MessageBoxImage.Error, MessageBoxResult.Cancel);
                     }
                     else
                     {
