@@ -23,7 +23,7 @@ namespace IxtaVia.Database
         private const string c_strDatabaseFolder = "Nortetor-Verlag\\PRILALIN-Print";
         private const string c_strDatabaseFileName = "PRILALIN-Print";
         private const string c_strSchemaResource = "IxtaVia.Database.Schema.sql";
-        private const int c_nDatabaseVersion = 200;
+        public const int c_nDatabaseVersion = 200;
 
         private string m_strDatabasePath;
         private SqlConnection m_oConnection;

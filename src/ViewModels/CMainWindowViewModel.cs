@@ -185,7 +185,7 @@ namespace IxtaVia.ViewModels
                             // Disconnects before offering options, so another database can be
                             // chosen.
                             oDatabaseConnection.DatabaseDisconnect();
-                            string strMessage = string.Format(Message.IDS_ERROR_DATABASE_VERSION, nVersion, 200);
+                            string strMessage = string.Format(Message.IDS_ERROR_DATABASE_VERSION, nVersion, DatabaseConnection.c_nDatabaseVersion);
                             oDialogHelper.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Hand, MessageBoxResult.OK);
                             OptionsCommand.Execute(null);
                         }

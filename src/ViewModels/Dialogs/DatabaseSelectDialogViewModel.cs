@@ -126,9 +126,9 @@ namespace IxtaVia.ViewModels.Dialogs
                                 }
                                 else
                                 {
-                                    // nFrom and 200 fill the message's first and second
-                                    // placeholders.
-                                    string strMessage = string.Format(Message.IDS_ERROR_DATABASE_VERSION, nFrom, 200);
+                                    // nFrom and the current version fill the message's first and
+                                    // second placeholders.
+                                    string strMessage = string.Format(Message.IDS_ERROR_DATABASE_VERSION, nFrom, DatabaseConnection.c_nDatabaseVersion);
                                     oDialogHelper.MessageBoxShow(strMessage, MessageBoxButton.OKCancel, MessageBoxImage.Error, MessageBoxResult.OK);
                                 }
                                 // The temporary connection is closed on both success and version
