@@ -11,8 +11,8 @@ namespace IxtaVia.Helpers
     /// </summary>
     internal class DateValidationAttribute : ValidationAttribute
     {
-        #region Protections and override ValidationResult IsValid (override)
-        /// <summary>IsValid prots</summary>
+        #region Protected override ValidationResult IsValid
+        /// <summary>IsValid protected override</summary>
         protected override ValidationResult IsValid(object oValue, ValidationContext oValidationContext)
         {
             try

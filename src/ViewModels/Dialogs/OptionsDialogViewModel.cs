@@ -10,7 +10,7 @@ namespace IxtaVia.ViewModels.Dialogs
     /// </summary>
     internal class OptionsDialogViewModel : CViewModelDialogBase
     {
-        #region Prperties
+        #region Properties
 
         #region Inherited
 
@@ -75,7 +75,7 @@ namespace IxtaVia.ViewModels.Dialogs
 
         #endregion Options tabs
 
-        #endregion Preperties
+        #endregion Properties
 
         #region Constructor
 
